@@ -1,0 +1,15 @@
+using FluentValidation;
+using Microsoft.Extensions.Localization;
+using MyApp.Exercicis.StdFormPlugin.Data.Requests;
+using MyApp.Exercicis.StdSharedPlugin.App.Translations;
+
+namespace MyApp.Exercicis.StdFormPlugin.Validators;
+
+public class EliminarExerciciReqValidator : AbstractValidator<EliminarExerciciReq>
+{
+    public EliminarExerciciReqValidator(IStringLocalizer<ExercicisTranslation> localizer)
+    {
+        RuleFor(request => request.CodiEmpresa).GreaterThan(0).WithMessage(x => localizer["Empresa és un camp obligatori!"]);
+        RuleFor(request => request.CodiExercici).GreaterThan(0).WithMessage(x => localizer["Exercici és un camp obligatori!"]);
+    }
+}

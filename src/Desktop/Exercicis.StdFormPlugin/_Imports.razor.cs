@@ -1,0 +1,5 @@
+namespace MyApp.Exercicis.StdFormPlugin;
+
+public partial class _Imports
+{
+}

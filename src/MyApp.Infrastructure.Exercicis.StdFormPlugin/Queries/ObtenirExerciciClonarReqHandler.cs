@@ -1,0 +1,99 @@
+using AutoMapper;
+using Dotnetsvcs.DbCtx.Abstractions;
+using Dotnetsvcs.DbCtx.Abstractions.Transactions;
+using MediatR;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Logging;
+using MyApp.Application.Abstractions.Specifications;
+using MyApp.Application.Features.ExerciciFeatures.Specifications;
+using MyApp.Application.Infrastructure.DbMessages;
+using MyApp.Common.Enums;
+using MyApp.Common.Extensions;
+using MyApp.Common.Wrapper;
+using MyApp.Domain.Entities;
+using MyApp.Exercicis.StdFormPlugin.Data.Models;
+using MyApp.Exercicis.StdFormPlugin.Data.Requests;
+using MyApp.Exercicis.StdFormPlugin.Infrastructure;
+using MyApp.Exercicis.StdSharedPlugin.App.Translations;
+using System.ComponentModel.DataAnnotations;
+using System.Data;
+
+namespace MyApp.Exercicis.StdFormPlugin.Queries;
+
+public class ObtenirExerciciClonarReqHandler : SingleReqHandlerBase<ObtenirExerciciClonarReq, ExerciciModel>
+, IRequestHandler<ObtenirExerciciClonarReq, Result<ExerciciModel>>
+{
+    private ILogger<ObtenirExerciciClonarReqHandler> _logger;
+    private IStringLocalizer<ExercicisTranslation> _myTrad;
+    private IMapper _mapper;
+
+    public ObtenirExerciciClonarReqHandler(IDbCtxWrapperFactory dbCtxWrapperFactory
+        , IStringLocalizer<ExercicisTranslation> trad, ILogger<ObtenirExerciciClonarReqHandler> logger, IMapper mapper)
+        : base(dbCtxWrapperFactory)
+    {
+        _logger = logger ?? throw new ArgumentNullException("Logger not injected!");
+        _myTrad = trad ?? throw new ArgumentNullException("Trad not injected!");
+        _mapper = mapper ?? throw new ArgumentNullException("Mapper not injected!");
+
+        MainHandleDelegate = MainHandleAsync;
+        MethodInvoker = nameof(ObtenirExerciciClonarReqHandler);
+    }
+
+    public async Task<Result<ExerciciModel>> Handle(ObtenirExerciciClonarReq req, CancellationToken cancellationToken)
+    {
+        var resposta = await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
+        return resposta;
+    }
+
+    public async Task<Result<ExerciciModel>> MainHandleAsync(ObtenirExerciciClonarReq req, IDbCtxWrapper ctx, ITxWrapper tx, CancellationToken cancellationToken)
+    {
+        ExerciciModel? model = null;
+
+        var exercici = await ctx.Set<Exercici>().Where(new GetExerciciPerIdSpc(req.Id).ToExpression())
+            .FirstOrDefaultAsync(cancellationToken);
+
+        if (exercici is not null)
+        {
+            model = _mapper.Map<ExerciciModel>(exercici);
+            model.Id = Guid.Empty;
+            model.CodiExercici = 0;
+            model.Activat = GetActivat(exercici);
+            model.Tancat = GetTancat(exercici);
+        }
+
+        return await SuccedResponseAsync(model);
+    }
+
+    private SNTypeWrapper? GetActivat(Exercici exercici)
+    {
+        var Activat = Enum.GetValues(typeof(SNEnum))
+            .OfType<SNEnum>()
+            .Select(t => new SNTypeWrapper() { Type = t, DisplayText = _myTrad[t.GetAttribute<DisplayAttribute>().Name ?? string.Empty] })
+            .Where(c => c.Type == exercici.CodiActivat)
+            .FirstOrDefault();
+
+        return Activat;
+    }
+
+    private SNTypeWrapper? GetTancat(Exercici exercici)
+    {
+        var Tancat = Enum.GetValues(typeof(SNEnum))
+            .OfType<SNEnum>()
+            .Select(t => new SNTypeWrapper() { Type = t, DisplayText = _myTrad[t.GetAttribute<DisplayAttribute>().Name ?? string.Empty] })
+            .Where(c => c.Type == exercici.CodiTancat)
+            .FirstOrDefault();
+
+        return Tancat;
+    }
+
+    public override string GetTranslation(int dbResult)
+    {
+        return _myTrad[DbResultsMap.GetDbMessageMap(dbResult)];
+    }
+
+    public override void LogError(Exception ex, string message)
+    {
+        _logger.LogError(ex, message);
+    }
+}

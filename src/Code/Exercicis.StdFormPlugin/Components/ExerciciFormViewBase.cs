@@ -33,7 +33,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Pages
             await base.OnInitializedAsync();
 
             if (Guid.Empty == Id)
-                FormAction = FormAction.Add;
+                FormAction = FormAction.ActionInsert;
             else
             {
                 var uri = NavigationManager.ToAbsoluteUri(NavigationManager.Uri);
@@ -41,10 +41,10 @@ namespace MyApp.Exercicis.StdFormPlugin.Pages
                 // Is used to route as clone 
                 if (QueryHelpers.ParseQuery(uri.Query).TryGetValue("clone", out var clone))
                     FormAction = Convert.ToBoolean((string)clone) ?
-                    FormAction.Clone :
-                    FormAction.Modify;
+                    FormAction.ActionClone :
+                    FormAction.ActionUpdate;
                 else
-                    FormAction = FormAction.Modify;
+                    FormAction = FormAction.ActionUpdate;
             }
         }
 

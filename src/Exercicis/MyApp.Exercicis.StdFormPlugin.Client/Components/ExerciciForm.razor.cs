@@ -3,10 +3,7 @@ using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using AdsControllers = MyApp.BlazorServer.Abstractions.AdsEvents.Controllers;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
-using MyApp.BlazorComponents.Grid;
-using MyApp.BlazorComponents.Grid.Interfaces;
 using MyApp.BlazorComponents.Navigation;
 using MyApp.Common.Enums;
 

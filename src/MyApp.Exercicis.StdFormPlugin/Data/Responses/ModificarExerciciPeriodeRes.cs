@@ -7,17 +7,17 @@ using MyApp.Application.Infrastructure.Interfaces.Commands;
 /// <summary>
 /// Resposta del comandament ModificarExercici.
 /// </summary>
-public record ModificarExerciciPeriodeRes : IModificarRes
+public partial record ModificarExerciciPeriodeRes : IModificarRes
 {
     /// <summary>
     /// Identificador intern de l'exercici.
     /// </summary>
-    public required Guid Id { get; init; }
+    public Guid Id { get; init; }
     
     /// <summary>
     /// Claus del període que s'ha modificat.
     /// </summary>
-    public required ExerciciPeriodePkeysReq PkeysReq { get; init; }
+    public ExerciciPeriodePkeysReq PkeysReq { get; init; }
     
     /// <summary>
     /// Estat de la comanda. 0 = success / altres = error.

@@ -11,7 +11,6 @@ using MyApp.Domain.Entities;
 using MyApp.Exercicis.StdFormPlugin.Data.Requests;
 using MyApp.Exercicis.StdFormPlugin.Data.Responses;
 using MyApp.Exercicis.StdFormPlugin.Infrastructure;
-using MyApp.Exercicis.StdSharedPlugin.App.Mappings;
 using MyApp.Exercicis.StdSharedPlugin.App.Translations;
 using MyApp.Exercicis.StdSharedPlugin.Data.Requests;
 

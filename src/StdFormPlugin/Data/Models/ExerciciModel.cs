@@ -11,8 +11,8 @@ public class ExerciciModel : BaseModel
     private int codiEmpresa;
     private int codiExercici;
     private string nomExercici = string.Empty;
-    private SNEnum codiActivat = SNEnum.Yes;
-    private SNEnum codiTancat = SNEnum.No;
+    private SNEnum codiActivat = SNEnum.S;
+    private SNEnum codiTancat = SNEnum.N;
     private DateTime dataInici = DateTime.Now;
     private DateTime dataFi = DateTime.Now;
     private DateTime dataLimit = DateTime.Now;
@@ -79,7 +79,7 @@ public class ExerciciModel : BaseModel
         set
         {
             SetField(ref _activat, value);
-            CodiActivat = value?.Type ?? SNEnum.Yes;
+            CodiActivat = value?.Type ?? SNEnum.S;
         }
     }
 
@@ -89,7 +89,7 @@ public class ExerciciModel : BaseModel
         set
         {
             SetField(ref _tancat, value);
-            CodiTancat = value?.Type ?? SNEnum.No;
+            CodiTancat = value?.Type ?? SNEnum.N;
         }
     }
 }

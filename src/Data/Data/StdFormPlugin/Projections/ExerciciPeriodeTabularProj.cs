@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using Dotnetsvcs.DbCtx.Abstractions;
 using Dotnetsvcs.Svc.Abstractions;
-using Dotnetsvcs.Svc.Abstractions.HelpersInterfaces;
-using MyApp.BlazorServer.Abstractions.BooleanFilters;
 using MyApp.Common.Wrapper;
 using MyApp.Domain.Entities;
 using MyApp.Exercicis.StdFormPlugin.Data.Requests;

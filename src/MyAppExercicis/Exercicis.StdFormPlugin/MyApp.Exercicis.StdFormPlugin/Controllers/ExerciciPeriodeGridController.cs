@@ -78,7 +78,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Controllers
             SetUIFlags(false, ShowPopupForm);
             OnStateChanged?.Invoke();
         }
-        public bool CanModificarRecord() => RootModel != null && RootModel.Tancat != SiNo.Si;
+        public bool CanModificarRecord() => RootModel != null && RootModel.Tancat != SNEnum.S;
 
         private object[] GetPkeyValues(object model)
         {
@@ -104,7 +104,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Controllers
         {
             if (model != null)
             {
-                PopupFormAction = FormAction.ReadOnly;
+                PopupFormAction = FormAction.ActionUpdate;
                 var pkeys = GetPkeyValues(model);
                 PKeys = new ExerciciPeriodePkeysReq
                 {

@@ -1,6 +1,5 @@
 using MyApp.Application.Infrastructure.Interfaces.Commands;
 using MyApp.Exercicis.StdSharedPlugin.Data.Requests;
-using MyApp.Common.I18n;
 
 namespace MyApp.Exercicis.StdFormPlugin.Data.Responses
 {

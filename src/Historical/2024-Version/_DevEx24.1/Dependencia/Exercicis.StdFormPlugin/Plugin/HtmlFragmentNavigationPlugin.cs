@@ -12,7 +12,7 @@ public sealed class HtmlFragmentNavigationPlugin : INavigationPlugin
 
     public HtmlFragmentNavigationPlugin()
     {
-        _navigationItems = new[] { new NavigationItem(section: "UTILITATS", priority: 0, text: "Exercicis form", uri: "exercicis_form",
+        _navigationItems = new[] { new NavigationItem(section: "UTILITATS", priority: 0, text: "Exercicis form", uri: "exercici_form",
             iconCssClass: "fa-solid fa-gears ads-icon")
         };
     }

@@ -148,6 +148,7 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
     public async Task RefreshFormAsync()
     {
         await RefreshModelModificatAsync(EditModel.Id);
+        RefreshRootModel();
     }
     //---
     /// Inicialitza un nou ExerciciModel que es el que utilitza el formulari per tranpasar entre 

@@ -26,6 +26,8 @@ public class ExerciciFormTests
         using var ctx = new PluginTestContext(codiEmpresa: 3);
         var page = ctx.RenderPage("exercici_form");
         Assert.True(page.Find("button[name=Guardar]").HasAttribute("disabled"));
+        Assert.Equal("Si", page.Find("select[name=activat_combobox] option[selected]").TextContent);
+        Assert.Equal("No", page.Find("select[name=tancat_combobox] option[selected]").TextContent);
 
         page.Find("input[name=codi_spinedit]").Change("2025");
         page.Find("button:contains('Emplenar camps')").Click();

@@ -1,4 +1,7 @@
+using MyApp.Common.Enums;
+using MyApp.Common.Extensions;
 using MyApp.Exercicis.StdFormPlugin.Data.Models;
+using System.ComponentModel.DataAnnotations;
 
 namespace MyApp.Exercicis.StdFormPlugin.Builders
 {
@@ -19,6 +22,12 @@ namespace MyApp.Exercicis.StdFormPlugin.Builders
         }
 
         public void AssignaSNEnus() {
+            _model.Activat = GetSNTypeWrapper(_model.CodiActivat);
+            _model.Tancat = GetSNTypeWrapper(_model.CodiTancat);
+        }
+
+        private static SNTypeWrapper GetSNTypeWrapper(SNEnum codi) {
+            return new SNTypeWrapper() { Type = codi, DisplayText = codi.GetAttribute<DisplayAttribute>().Name };
         }
 
         public ExerciciModel GetModel() {

@@ -61,6 +61,15 @@ public class ExerciciFormTests
         using var db = ctx.Db();
         var exercici = db.Set<Exercici>().Single();
         Assert.Equal(("Exercici modificat", new DateTime(2026, 1, 31)), (exercici.NomExercici, exercici.DataLimit));
+
+        // A save that fails (another user deleted the record) keeps the user's edits in the form
+        db.Remove(exercici);
+        db.SaveChanges();
+        page.Find("input[name=nomexercici_textbox]").Change("Canvi pendent");
+        Submit(page);
+        page.WaitForAssertion(() => Assert.Single(page.FindAll(".ads-toast-error")));
+        Assert.Equal("Canvi pendent", page.Find("input[name=nomexercici_textbox]").GetAttribute("value"));
+        Assert.False(page.Find("button[name=Guardar]").HasAttribute("disabled"));
     }
 
     [Fact]
@@ -68,8 +77,9 @@ public class ExerciciFormTests
     {
         using var ctx = new PluginTestContext(codiEmpresa: 1);
         var other = ctx.Seed(2, 2025);
-        ctx.RenderPage($"exercici_form/{other.Id}", other.Id);
+        var page = ctx.RenderPage($"exercici_form/{other.Id}", other.Id);
         Assert.Contains(History(ctx), uri => uri.EndsWith($"/avis/{AdsAvisosEnum.RegistreNoVàlid}"));
+        Assert.DoesNotContain("Exercici 2025", page.Markup);
     }
 
     [Fact]

@@ -7,9 +7,9 @@ public class GetQueryableEventArgs : EventArgs
     public IQueryable QueryableSource { get; set; }
 }
 
-public class EntityInstantFeedbackSource
+public class EntityInstantFeedbackSource : IDisposable
 {
-    private readonly Action<GetQueryableEventArgs> _getQueryable;
+    private Action<GetQueryableEventArgs> _getQueryable;
 
     public EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable) => _getQueryable = getQueryable;
 
@@ -20,4 +20,7 @@ public class EntityInstantFeedbackSource
         _getQueryable?.Invoke(args);
         return args.QueryableSource;
     }
+
+    /// <summary>Lets go of the caller's queryable: a disposed source hands the grid no rows.</summary>
+    public void Dispose() => _getQueryable = null;
 }

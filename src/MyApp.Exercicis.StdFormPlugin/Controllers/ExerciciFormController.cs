@@ -233,9 +233,10 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
     }
     private async Task RefreshModelModificatAsync(Guid id)
     {
-        EditModel = await _facade.InitModificarModelAsync(id);
-        if (EditModel != null)
+        var model = await _facade.InitModificarModelAsync(id);
+        if (model != null)
         {
+            EditModel = model;
             EditModel.PropertyChanged += new PropertyChangedEventHandler(OnViewModelPropertyChangedEventHandler);
         }
     }
@@ -298,8 +299,11 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
         else
         {
             dbResult = await ModificarModelHandlerAsync();
-            await RefreshModelModificatAsync(EditModel.Id);
-            RefreshRootModel();
+            if (dbResult.Succeeded)
+            {
+                await RefreshModelModificatAsync(EditModel.Id);
+                RefreshRootModel();
+            }
         }
         DisplayToast(dbResult);
         if (dbResult.Succeeded)

@@ -159,9 +159,10 @@ public class ExerciciPeriodeFormController : IExerciciPeriodeFormController, IPo
     }
     private async Task RefreshModelModificatAsync(int codiEmpresa, int codiExercici, int codiPeriode)
     {
-        EditModel = await _facade.InitModificarModelAsync(codiEmpresa, codiExercici, codiPeriode);
-        if (EditModel != null)
+        var model = await _facade.InitModificarModelAsync(codiEmpresa, codiExercici, codiPeriode);
+        if (model != null)
         {
+            EditModel = model;
             EditModel.PropertyChanged += new PropertyChangedEventHandler(OnViewModelPropertyChangedEventHandler);
         }
     }

@@ -36,7 +36,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Components
                 {
                     // Validar que l'id de l'usuari és l'usuari actiu
                     var isValidSessioModel = await Controller.ValidaRegistreExisteixPerSessioAsync(Id);
-                    if (!isValidSessioModel) { NavigationManager?.NavigateTo($"/avis/{AdsAvisosEnum.RegistreNoVàlid}", false, false); }
+                    if (!isValidSessioModel) { NavigationManager?.NavigateTo($"/avis/{AdsAvisosEnum.RegistreNoVàlid}", false, false); return; }
                 }
                 await Controller.InitFormAsync(FormAction, Id);
             }

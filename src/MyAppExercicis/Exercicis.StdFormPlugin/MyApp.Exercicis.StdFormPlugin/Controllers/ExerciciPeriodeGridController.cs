@@ -13,7 +13,7 @@ using MyApp.Application.Infrastructure.Services;
 
 namespace MyApp.Exercicis.StdFormPlugin.Controllers
 {
-    public class ExerciciPeriodeGridController : IExerciciPeriodeGridController
+    public class ExerciciPeriodeGridController : IExerciciPeriodeGridController, IDisposable
     {
         // Injecció
         private IStringLocalizer<ExercicisTranslation> _trad { get; set; }
@@ -69,6 +69,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Controllers
 
             var dataSource = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiExercici);
             var data = dataSource;
+            DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = String.Join(";", KeyFieldNames);
@@ -128,6 +129,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Controllers
             {
                 if (disposing)
                 {
+                    DataSource?.Dispose();
                 }
 
                 _disposed = true;

@@ -18,16 +18,16 @@ public class ExerciciForm : ExerciciFormBase
             __builder.OpenComponent<DxLoadingPanel>(0);
             __builder.AddComponentParameter(1, "Visible", this.Controller.IsLoadingForm);
             __builder.AddComponentParameter(2, "Text", this.Controller.BuscarTrad("Carregant"));
-            __builder.AddComponentParameter(3, "CssClass", (object) "w-100 h-75");
-            __builder.AddComponentParameter(4, "IsContentVisible", (object) false);
+            __builder.AddComponentParameter(3, "CssClass", "w-100 h-75");
+            __builder.AddComponentParameter(4, "IsContentVisible", false);
 
             __builder.AddAttribute(5, "ChildContent", (RenderFragment) (__builder2 =>
             {
                 __builder2.OpenComponent<EditForm>(6);
                 __builder2.AddComponentParameter(7, "name", "exercici_form");
                 __builder2.AddComponentParameter(8, "Model", this.Controller.EditModel);
-                __builder2.AddComponentParameter(9, "OnValidSubmit", EventCallback.Factory.Create<EditContext>((object) this, new Func<Task>(((IGuardarFormController) this.Controller!).HandleValidSubmitAsync)));
-                __builder2.AddComponentParameter(10, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>((object) this, new Func<Task>(((IGuardarFormController) this.Controller!).HandleInvalidSubmitAsync)));
+                __builder2.AddComponentParameter(9, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(this.Controller.HandleValidSubmitAsync)));
+                __builder2.AddComponentParameter(10, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(this.Controller.HandleInvalidSubmitAsync)));
                 
                 __builder2.AddAttribute(11, "ChildContent", (RenderFragment<EditContext>) (EditFormContext => __builder3 =>
                 {
@@ -45,7 +45,7 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(19, "Tooltip", this.Controller.BuscarTrad("Activar/Desactivar grups"));
                             __builder4.AddComponentParameter(20, "AdaptiveText", this.Controller.BuscarTrad("A/D grups"));
                             __builder4.AddComponentParameter(21, "Alignment", ToolbarItemAlignment.Left);
-                            __builder4.AddComponentParameter(22, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>((object) this, new Action(this.Controller.CanviarEstatGroups)));
+                            __builder4.AddComponentParameter(22, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Action(this.Controller.CanviarEstatGroups)));
                             __builder4.CloseComponent();
                             
                             __builder4.OpenComponent<DxToolbarItem>(23);
@@ -56,10 +56,10 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(28, "Tooltip", this.Controller.BuscarTrad("Errors"));
                             __builder4.AddComponentParameter(29, "AdaptiveText", this.Controller.BuscarTrad("Errors"));
                             __builder4.AddComponentParameter(30, "Alignment", ToolbarItemAlignment.Right);
-                            __builder4.AddComponentParameter(31, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>((object) this, new Action(((IGuardarFormController) this.Controller).CanviarEstatValidationFlyout)));
+                            __builder4.AddComponentParameter(31, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Action(this.Controller.CanviarEstatValidationFlyout)));
                             __builder4.AddComponentParameter(32, "RenderStyle", ButtonRenderStyle.Danger);
                             __builder4.AddComponentParameter(33, "RenderStyleMode", ToolbarItemRenderStyleMode.Plain);
-                            __builder4.AddComponentParameter(34, "Visible", ((IGuardarFormController) this.Controller).IsValidationFlyoutButtonVisible);
+                            __builder4.AddComponentParameter(34, "Visible", this.Controller.IsValidationFlyoutButtonVisible);
                             __builder4.CloseComponent();
                             
                             __builder4.OpenComponent<DxToolbarItem>(35);
@@ -69,7 +69,7 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(39, "RenderStyle", ButtonRenderStyle.Success);
                             __builder4.AddComponentParameter(40, "AdaptiveText", this.Controller.BuscarTrad("Guardar"));
                             __builder4.AddComponentParameter(41, "Alignment", ToolbarItemAlignment.Right);
-                            __builder4.AddComponentParameter(42, "Enabled", ((IGuardarFormController) this.Controller).GetCanSave());
+                            __builder4.AddComponentParameter(42, "Enabled", this.Controller.GetCanSave());
                             __builder4.AddComponentParameter(43, "SubmitFormOnClick", true);
                             __builder4.CloseComponent();
                             
@@ -80,8 +80,8 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(48, "RenderStyle", ButtonRenderStyle.Danger);
                             __builder4.AddComponentParameter(49, "AdaptiveText", this.Controller.BuscarTrad("Eliminar"));
                             __builder4.AddComponentParameter(50, "Alignment", ToolbarItemAlignment.Right);
-                            __builder4.AddComponentParameter(51, "Enabled", ((IEliminarFormController) this.Controller).IsEliminarModelButtonEnabled);
-                            __builder4.AddComponentParameter(52, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>((object) this, new Func<Task>(((IEliminarFormController) this.Controller).EliminarModelAsync)));
+                            __builder4.AddComponentParameter(51, "Enabled", this.Controller.IsEliminarModelButtonEnabled);
+                            __builder4.AddComponentParameter(52, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Func<Task>(this.Controller.EliminarModelAsync)));
                             __builder4.CloseComponent();
                             
                             __builder4.OpenComponent<DxToolbarItem>(53);
@@ -91,7 +91,7 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(57, "RenderStyle", ButtonRenderStyle.Secondary);
                             __builder4.AddComponentParameter(58, "AdaptiveText", this.Controller.BuscarTrad("Tancar"));
                             __builder4.AddComponentParameter(59, "Alignment", ToolbarItemAlignment.Right);
-                            __builder4.AddComponentParameter(60, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>((object) this, new Func<Task>(this.Controller.TancarFormAsync)));
+                            __builder4.AddComponentParameter(60, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Func<Task>(this.Controller.TancarFormAsync)));
                             __builder4.CloseComponent();
 
                         }
@@ -104,7 +104,7 @@ public class ExerciciForm : ExerciciFormBase
                             __builder4.AddComponentParameter(65, "RenderStyle", ButtonRenderStyle.Secondary);
                             __builder4.AddComponentParameter(66, "AdaptiveText", this.Controller.BuscarTrad("Tancar"));
                             __builder4.AddComponentParameter(67, "Alignment", ToolbarItemAlignment.Right);
-                            __builder4.AddComponentParameter(68, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>((object) this, new Func<Task>(this.Controller.TancarFormAsync)));
+                            __builder4.AddComponentParameter(68, "Click", EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Func<Task>(this.Controller.TancarFormAsync)));
                             __builder4.CloseComponent();
                         }
                     }));
@@ -114,8 +114,8 @@ public class ExerciciForm : ExerciciFormBase
                     __builder3.AddMarkupContent(69, "\r\n\r\n            ");
 
                     __builder3.OpenComponent<MyApp.BlazorComponents.DialogsWindows.ValidationFlyout>(70);
-                    __builder3.AddComponentParameter(71, "IsOpen", ((IGuardarFormController) this.Controller).IsValidationFlyoutOpen);
-                    __builder3.AddComponentParameter(72, "FlyoutIsClosed", EventCallback.Factory.Create((object) this, new Action(((IGuardarFormController) this.Controller).TancarValidationFlyout)));
+                    __builder3.AddComponentParameter(71, "IsOpen", this.Controller.IsValidationFlyoutOpen);
+                    __builder3.AddComponentParameter(72, "FlyoutIsClosed", EventCallback.Factory.Create(this, new Action(this.Controller.TancarValidationFlyout)));
                     
                     __builder3.AddAttribute(73, "ChildContent", (RenderFragment) (__builder4 =>
                     {
@@ -142,7 +142,7 @@ public class ExerciciForm : ExerciciFormBase
                         __builder4.OpenComponent<DxFormLayoutTabPages>(83);
                         __builder4.AddComponentParameter(84, "RenderMode", TabsRenderMode.OnDemand);
                         __builder4.AddComponentParameter(85, "ActiveTabIndex", this.Controller.ActiveTabIndex);
-                        __builder4.AddComponentParameter(86, "ActiveTabIndexChanged", EventCallback.Factory.Create<int>((object) this, EventCallback.Factory.CreateInferred<int>((object) this, __value => this.Controller.ActiveTabIndex = __value, this.Controller.ActiveTabIndex)));
+                        __builder4.AddComponentParameter(86, "ActiveTabIndexChanged", EventCallback.Factory.Create<int>(this, EventCallback.Factory.CreateInferred<int>(this, __value => this.Controller.ActiveTabIndex = __value, this.Controller.ActiveTabIndex)));
                         
                         __builder4.AddAttribute(87, "ChildContent", (RenderFragment)(__builder5 =>
                         {
@@ -198,7 +198,7 @@ public class ExerciciForm : ExerciciFormBase
                                     {
                                         __builder8.OpenComponent<DxButton>(115);
                                         __builder8.AddComponentParameter(116, "Text", this.Controller.BuscarTrad("Emplenar camps"));
-                                        __builder8.AddComponentParameter(117, "Click", EventCallback.Factory.Create<MouseEventArgs>((object) this, new Action<MouseEventArgs>(this.Controller.AutoemplenaCamps)));
+                                        __builder8.AddComponentParameter(117, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, new Action<MouseEventArgs>(this.Controller.AutoemplenaCamps)));
                                         __builder8.CloseComponent();
                                     }));
                                     
@@ -367,7 +367,7 @@ public class ExerciciForm : ExerciciFormBase
                             {
                                 __builder6.OpenComponent<ExerciciPeriodeGrid>(213);
                                 __builder6.AddComponentParameter(214, "RootModel", this.Controller.RootModel);
-                                __builder6.AddComponentParameter(215, "RefreshParentForm", EventCallback.Factory.Create((object) this, new Func<Task>(this.Controller.RefreshFormAsync)));
+                                __builder6.AddComponentParameter(215, "RefreshParentForm", EventCallback.Factory.Create(this, new Func<Task>(this.Controller.RefreshFormAsync)));
                                 __builder6.CloseComponent();
                             }));
                             
@@ -393,18 +393,18 @@ public class ExerciciForm : ExerciciFormBase
             __builder.AddComponentParameter(219, "BodyText", this.Controller.BuscarTrad("Hi han canvis sense guardar, està segur que vol sortir?"));
             __builder.AddComponentParameter(220, "PrimaryText", this.Controller.BuscarTrad("Si"));
             __builder.AddComponentParameter(221, "SecondaryText", this.Controller.BuscarTrad("No"));
-            __builder.AddComponentParameter(222, "OnClickPrimary", EventCallback.Factory.Create<bool>((object) this, new Func<Task>(this.Controller.OnAcceptTancarAsync)));
-            __builder.AddComponentParameter(223, "OnClickSecondary", EventCallback.Factory.Create<bool>((object) this, new Func<Task>(this.Controller.OnRejectTancarAsync)));
+            __builder.AddComponentParameter(222, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, new Func<Task>(this.Controller.OnAcceptTancarAsync)));
+            __builder.AddComponentParameter(223, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, new Func<Task>(this.Controller.OnRejectTancarAsync)));
             __builder.CloseComponent();
             
             __builder.OpenComponent<MyApp.BlazorComponents.DialogsWindows.AdsDeleteMessagePopup>(224);
-            __builder.AddComponentParameter(225, "Visible", ((IEliminarFormController) this.Controller).MostrarEliminarModelPopupVisible);
+            __builder.AddComponentParameter(225, "Visible", this.Controller.MostrarEliminarModelPopupVisible);
             __builder.AddComponentParameter(226, "HeaderText", this.Controller.BuscarTrad("Eliminar"));
             __builder.AddComponentParameter(227, "BodyText", this.Controller.BuscarTrad("Vol eliminar aquest registre?"));
             __builder.AddComponentParameter(228, "PrimaryText", this.Controller.BuscarTrad("Si"));
             __builder.AddComponentParameter(229, "SecondaryText", this.Controller.BuscarTrad("No"));
-            __builder.AddComponentParameter(230, "OnClickPrimary", EventCallback.Factory.Create<bool>((object) this, new Func<Task>(((IEliminarFormController) this.Controller).OnAcceptEliminarModelAsync)));
-            __builder.AddComponentParameter(231, "OnClickSecondary", EventCallback.Factory.Create<bool>((object) this, new Func<Task>(((IEliminarFormController) this.Controller).OnRejectEliminarModelAsync)));
+            __builder.AddComponentParameter(230, "OnClickPrimary", EventCallback.Factory.Create<bool>(this, new Func<Task>(this.Controller.OnAcceptEliminarModelAsync)));
+            __builder.AddComponentParameter(231, "OnClickSecondary", EventCallback.Factory.Create<bool>(this, new Func<Task>(this.Controller.OnRejectEliminarModelAsync)));
             __builder.CloseComponent();
         }
     }

@@ -69,7 +69,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Queries
         {
 
            IExerciciPeriodeTabularProj proj = _projection.Create();
-           Expression <Func<ExerciciPeriode, ObtenirExerciciPeriodesTabularRes>> projExpr = await ((IProjection<ExerciciPeriode, ObtenirExerciciPeriodesTabularRes>)proj).GetToDtoDataAsync(ctx);
+           Expression <Func<ExerciciPeriode, ObtenirExerciciPeriodesTabularRes>> projExpr = await proj.GetToDtoDataAsync(ctx);
             GetExerciciPeriodePerEmpresaSpc empresaSpc = new GetExerciciPeriodePerEmpresaSpc(req.CodiEmpresa);
            var finalSpc = empresaSpc.And(new GetExerciciPeriodePerExerciciSpc (req.CodiExercici));
             
@@ -77,7 +77,6 @@ namespace MyApp.Exercicis.StdFormPlugin.Queries
             var result = ctx.SetAsNoTracking <ExerciciPeriode>() 
                          .Where(finalSpc.ToExpression())               
                          .Select(projExpr)    
-                         .Cast<ObtenirExerciciPeriodesTabularRes>()
                          .OrderBy(c => c.CodiPeriode);
 
             return await SuccedResponseAsync(result);

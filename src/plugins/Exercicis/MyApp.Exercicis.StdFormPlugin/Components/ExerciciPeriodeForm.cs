@@ -62,7 +62,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Components
         {
             builder.OpenComponent<EditForm>(0);
             builder.AddComponentParameter(1, "name", "exerciciperiode_form");
-            builder.AddComponentParameter(2, "Model", (object)Controller.EditModel);
+            builder.AddComponentParameter(2, "Model", Controller.EditModel);
             builder.AddComponentParameter(3, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleValidSubmitAsync));
             builder.AddComponentParameter(4, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleInvalidSubmitAsync));
             builder.AddComponentParameter(5, "ChildContent", (RenderFragment<EditContext>)(editContext => BuildEditFormBody));

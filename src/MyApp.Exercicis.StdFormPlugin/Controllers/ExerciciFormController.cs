@@ -113,8 +113,7 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
     //Sessio
     public async System.Threading.Tasks.Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
     {
-        bool result = await _facade.ValiadRegistreExisteixPerSessioAsync(id);
-        return result;
+        return await _facade.ValiadRegistreExisteixPerSessioAsync(id);
     }
 
     #region Init form
@@ -290,7 +289,7 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
         if (!IsDirty) return;
         SetUIFlags(MostrarSortirPopupVisible, MostrarEliminarModelPopupVisible, IsEliminarModelButtonEnabled, IsDirty, ExpandGroups, IsLoadingForm, false, false);
 
-        Result<int> dbResult = new Result<int>();
+        Result<int> dbResult;
 
         if (_formAction == FormAction.ActionInsert || _formAction == FormAction.ActionClone)
         {

@@ -195,9 +195,7 @@ public class ExerciciPeriodeFormController : IExerciciPeriodeFormController, IPo
         if (!IsDirty) return;
         SetUIFlags(MostrarSortirPopupVisible, IsDirty, ExpandGroups, IsLoadingForm, false, false, _showPopupForm);
 
-        Result<int> dbResult = new Result<int>();
-
-        dbResult = await ModificarModelHandlerAsync();
+        Result<int> dbResult = await ModificarModelHandlerAsync();
 
         DisplayToast(dbResult);
         if (dbResult.Succeeded)

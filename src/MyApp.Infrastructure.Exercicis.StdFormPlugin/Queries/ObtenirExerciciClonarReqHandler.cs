@@ -42,8 +42,7 @@ public class ObtenirExerciciClonarReqHandler : SingleReqHandlerBase<ObtenirExerc
 
     public async Task<Result<ExerciciModel>> Handle(ObtenirExerciciClonarReq req, CancellationToken cancellationToken)
     {
-        var resposta = await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
-        return resposta;
+        return await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
     }
 
     public async Task<Result<ExerciciModel>> MainHandleAsync(ObtenirExerciciClonarReq req, IDbCtxWrapper ctx, ITxWrapper tx, CancellationToken cancellationToken)
@@ -67,24 +66,20 @@ public class ObtenirExerciciClonarReqHandler : SingleReqHandlerBase<ObtenirExerc
 
     private SNTypeWrapper? GetActivat(Exercici exercici)
     {
-        var Activat = Enum.GetValues(typeof(SNEnum))
+        return Enum.GetValues(typeof(SNEnum))
             .OfType<SNEnum>()
             .Select(t => new SNTypeWrapper() { Type = t, DisplayText = _myTrad[t.GetAttribute<DisplayAttribute>().Name ?? string.Empty] })
             .Where(c => c.Type == exercici.CodiActivat)
             .FirstOrDefault();
-
-        return Activat;
     }
 
     private SNTypeWrapper? GetTancat(Exercici exercici)
     {
-        var Tancat = Enum.GetValues(typeof(SNEnum))
+        return Enum.GetValues(typeof(SNEnum))
             .OfType<SNEnum>()
             .Select(t => new SNTypeWrapper() { Type = t, DisplayText = _myTrad[t.GetAttribute<DisplayAttribute>().Name ?? string.Empty] })
             .Where(c => c.Type == exercici.CodiTancat)
             .FirstOrDefault();
-
-        return Tancat;
     }
 
     public override string GetTranslation(int dbResult)

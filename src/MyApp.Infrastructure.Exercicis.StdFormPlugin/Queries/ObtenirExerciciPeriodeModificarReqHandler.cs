@@ -39,8 +39,7 @@ public class ObtenirExerciciPeriodeModificarReqHandler : SingleReqHandlerBase<Ob
 
     public async Task<Result<ExerciciPeriodeModel>> Handle(ObtenirExerciciPeriodeModificarReq req, CancellationToken cancellationToken)
     {
-        var resposta = await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
-        return resposta;
+        return await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
     }
 
     public async Task<Result<ExerciciPeriodeModel>> MainHandleAsync(ObtenirExerciciPeriodeModificarReq req, IDbCtxWrapper ctx, ITxWrapper tx, CancellationToken cancellationToken)

@@ -68,12 +68,11 @@ namespace MyApp.Exercicis.StdFormPlugin.Controllers
             SetUIFlags(true, ShowPopupForm);
 
             var dataSource = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiExercici);
-            var data = dataSource;
             DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = String.Join(";", KeyFieldNames);
-                e.QueryableSource = data;
+                e.QueryableSource = dataSource;
             });
 
             SetUIFlags(false, ShowPopupForm);

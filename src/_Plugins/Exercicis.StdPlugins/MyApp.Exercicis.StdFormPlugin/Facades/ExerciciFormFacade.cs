@@ -63,9 +63,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Facades
             director.BuildMinimal(sessioDto.CodiEmpresa);
 
             //get
-            var model = builder.GetModel();
-
-            return model;
+            return builder.GetModel();
         }
         public async Task<ExerciciModel> InitModificarModelAsync(Guid id)
         {

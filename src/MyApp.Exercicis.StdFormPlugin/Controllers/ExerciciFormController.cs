@@ -113,7 +113,7 @@ public class ExerciciFormController : IExerciciFormController, IBaseFormControll
     //Sessio
     public async System.Threading.Tasks.Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
     {
-        return await _facade.ValiadRegistreExisteixPerSessioAsync(id);
+        return await _facade.ValidaRegistreExisteixPerSessioAsync(id);
     }
 
     #region Init form

@@ -31,13 +31,13 @@ namespace MyApp.Exercicis.StdFormPlugin.Builders
         }
 
         public ExerciciModel GetModel() {
-            ExerciciModel emp = _model;
+            ExerciciModel model = _model;
             
-            emp.SetIsNew();
-            emp.SetIsClean();
+            model.SetIsNew();
+            model.SetIsClean();
             Reset();
             
-            return emp;
+            return model;
         }
     }
 }

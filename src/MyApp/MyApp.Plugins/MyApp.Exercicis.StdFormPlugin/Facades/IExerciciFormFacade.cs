@@ -13,7 +13,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Facades
                             IModificarFormFacade<ModificarExerciciRes, ExerciciModel>,
                             IEliminarFormFacade<EliminarExerciciRes, ExerciciModel> {
 
-        Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id);
+        Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id);
         Task<ExerciciModel> InitAltaModelAsync();
         Task<ExerciciModel> InitModificarModelAsync(Guid id);
         Task<ExerciciModel> InitClonarModelAsync(Guid id);

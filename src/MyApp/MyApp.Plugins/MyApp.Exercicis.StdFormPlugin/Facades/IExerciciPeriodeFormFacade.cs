@@ -8,6 +8,6 @@ namespace MyApp.Exercicis.StdFormPlugin.Facades
     public interface IExerciciPeriodeFormFacade : IFacade,
                             IModificarFormFacade<ModificarExerciciPeriodeRes, ExerciciPeriodeModel> {
 
-        Task<ExerciciPeriodeModel> InitModificarModelAsync(int codiEmpresa, int codiExerci, int codiPeriode);
+        Task<ExerciciPeriodeModel> InitModificarModelAsync(int codiEmpresa, int codiExercici, int codiPeriode);
     }
 }

@@ -97,7 +97,7 @@ namespace MyApp.Exercicis.StdFormPlugin.Facades
                 .GetSNMinimalAsync();
         }
 
-        public async Task<bool> ValiadRegistreExisteixPerSessioAsync(Guid id)
+        public async Task<bool> ValidaRegistreExisteixPerSessioAsync(Guid id)
         {
             return await _obtenirExercicisSvc
                 .GetRegistreExisteixPerSessioAsync(sessioDto.CodiEmpresa, id);

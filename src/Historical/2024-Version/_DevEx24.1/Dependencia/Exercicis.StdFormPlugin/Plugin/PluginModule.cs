@@ -4,7 +4,7 @@ using FluentValidation;
 using MediatR.Extensions.Autofac.DependencyInjection;
 using MediatR.Extensions.Autofac.DependencyInjection.Builder;
 using Module = Autofac.Module;
-using MediatorRegistrationModule = MyApp.CompositionRoot.DependencyInjection.DotnetsvcsModule<MyAppExt.Db.Contexts.ExtendedAppDbContext>;
+using DotnetsvcsModule = MyApp.CompositionRoot.DependencyInjection.DotnetsvcsModule<MyAppExt.Db.Contexts.ExtendedAppDbContext>;
 using MyApp.Exercicis.StdFormPlugin.Data.Models;
 using MyApp.Exercicis.StdFormPlugin.Validators;
 using MyApp.Exercicis.StdFormPlugin.Data.Requests;
@@ -88,7 +88,7 @@ public sealed class PluginModule : Module
         builder.RegisterAutoMapper(ThisAssembly); // It uses the AutoMapper.Profile derived class in the given assembly
 
         // DotnetsvcsModule services:
-        builder.RegisterModule(new MediatorRegistrationModule(ThisAssembly, ThisAssembly)); // References add Application/Infrastructure services from a given "assembly"
+        builder.RegisterModule(new DotnetsvcsModule(ThisAssembly, ThisAssembly)); // References add Application/Infrastructure services from a given "assembly"
 
         // mediator module
         var configuration = MediatRConfigurationBuilder

@@ -3,7 +3,6 @@ using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.BlazorComponents.Navigation;
 using MyApp.Common.Enums;
 
